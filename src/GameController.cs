@@ -161,10 +161,15 @@ public class GameController : MonoBehaviour {
 	/// The first sheep to leave ends the round.
 	/// </summary>
 	void OnDidExitBounds(LevelBounds source, BoidFlocking boid) {
-		StopGame();
+		if (lockDelay) {
+			return;
+		}
 		
 		// Play kaboom sound
 		LostSoundSource.Play();
+		
+		// GameOverDelay ends the round
+		StartCoroutine("GameOverDelay");
 	}
 	
 	IEnumerator GameOverDelay() {

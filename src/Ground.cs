@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public delegate void GroundDelegate(Ground source);
+
 public class Ground : MonoBehaviour {
 	public GroundDelegate WillExitBounds;
 	public SpriteRenderer BackgroundSpriteRenderer;

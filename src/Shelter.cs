@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public delegate void ShelterDelegate(Shelter source);
+
 public class Shelter : MonoBehaviour {
 	public ShelterDelegate DidEnterShelter;
 	public ShelterDelegate DidExitShelter;
