@@ -268,15 +268,19 @@ public class GameTests {
 		Assert.Equal(1, sheep.Image.transform.rotation.z, 4);
 		Assert.Equal(0, sheep.Image.transform.rotation.w, 4);
 
-		var shown = new List<int>();
+		Sheep[] flock = Flock().Select(t => t.GetComponent<Sheep>()).ToArray();
+		List<int>[] shown = flock.Select(s => new List<int>()).ToArray();
 		for (int frame = 0; frame < 400; frame++) {
 			Host.Frame(0.02f);
-			if (sheep.SheepSoundRenderer.enabled) {
-				shown.Add(frame);
+			for (int i = 0; i < flock.Length; i++) {
+				if (flock[i].SheepSoundRenderer.enabled) {
+					shown[i].Add(frame);
+				}
 			}
 		}
-		Assert.InRange(shown[0], 100, 350);
-		Assert.Equal(25, shown.TakeWhile((frame, i) => frame == shown[0] + i).Count());
+		// 20 sheep wait 2 to 7 seconds.
+		Assert.All(shown.Where(frames => frames.Any()), frames => Assert.InRange(frames[0], 100, 350));
+		Assert.Equal(25, shown[0].TakeWhile((frame, i) => frame == shown[0][0] + i).Count());
 	}
 
 	[Fact]
