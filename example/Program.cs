@@ -16,7 +16,7 @@ public static class Program {
 		Scene scene = new Scene();
 		GameController game = scene.Game;
 		Host.Frame(FrameTime);
-		Console.WriteLine("Start panel shown: " + Shown(game.StartPanel));
+		Console.WriteLine("Signed in: " + Social.localUser.authenticated + "; start panel shown: " + Shown(game.StartPanel));
 
 		Console.WriteLine("-- Start pressed; the dog herds the flock");
 		Host.Press(game.StartGame);
