@@ -28,6 +28,7 @@ public class AlertDialog : MonoBehaviour {
 	public void ShowDialog(string title, string message) {
 		// If several panels are active, the last active one in array order is hidden and Close
 		// restores it.
+		previousVisiblePanel = null;
 		foreach (CanvasRenderer panel in hidePanels) {
 			Debug.Log(panel.gameObject.activeSelf);
 			if (panel.gameObject.activeSelf) {
@@ -36,12 +37,16 @@ public class AlertDialog : MonoBehaviour {
 		}
 		titleLabel.text = title;
 		copytextLabel.text = message;
-		previousVisiblePanel.gameObject.SetActive(false);
+		if (previousVisiblePanel != null) {
+			previousVisiblePanel.gameObject.SetActive(false);
+		}
 		gameObject.SetActive(true);
 	}
 
 	public void Close () {
 		gameObject.SetActive(false);
-		previousVisiblePanel.gameObject.SetActive(true);
+		if (previousVisiblePanel != null) {
+			previousVisiblePanel.gameObject.SetActive(true);
+		}
 	}
 }

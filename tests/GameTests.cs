@@ -228,6 +228,10 @@ public class GameTests {
 		Assert.Equal("Title Message", scene.Dialog.titleLabel.text + " " + scene.Dialog.copytextLabel.text);
 		Host.Press(scene.Dialog.Close);
 		Assert.True(!Shown(scene.Dialog) && Shown(game.StartPanel));
+		game.StartPanel.gameObject.SetActive(false);
+		Host.Press(() => scene.Dialog.ShowDialog("Title", "Message"));
+		Host.Press(scene.Dialog.Close);
+		Assert.True(!Shown(scene.Dialog) && !Shown(game.StartPanel));
 	}
 
 	[Fact]
