@@ -56,7 +56,7 @@ public class BoidController : MonoBehaviour {
 			// gives x in [-5,5] and y in [-2,2].
 			Vector2 pos = new Vector2(Random.value * GetComponent<Collider2D>().bounds.size.x, Random.value * GetComponent<Collider2D>().bounds.size.y) - (Vector2)GetComponent<Collider2D>().bounds.extents;
 			
-			GameObject boid = Instantiate(Prefab, transform.position, transform.rotation) as GameObject;
+			GameObject boid = Instantiate(Prefab, transform.position, transform.rotation);
 			
 			boid.transform.parent = transform;
 			

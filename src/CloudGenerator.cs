@@ -23,7 +23,7 @@ public class CloudGenerator : MonoBehaviour {
 			Vector3 spawnPosition = ScreenCamera.ScreenToWorldPoint(screenPosition);
 			spawnPosition.z = Random.Range(0f, 0.5f);
 			
-			Cloud cloudObj = Instantiate(Prefab) as Cloud;
+			Cloud cloudObj = Instantiate(Prefab);
 			cloudObj.transform.parent = transform;
 			cloudObj.transform.localPosition = spawnPosition;
  			// Each cloud moves between SpeedBase and SpeedBase+1 units per second.

@@ -16,7 +16,7 @@ public class GroundGenerator : MonoBehaviour {
 	void SpawnGround (Vector3 spawnPosition) {
 		// Cycles the prefabs in order, with the modulo wrapping the index.
 		Ground groundPrefab = Prefabs[prefabIndex % Prefabs.Length];
-		Ground groundObj = Instantiate(groundPrefab) as Ground;
+		Ground groundObj = Instantiate(groundPrefab);
 		
 		groundObj.transform.parent = transform;
 		groundObj.transform.localPosition = spawnPosition;

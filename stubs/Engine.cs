@@ -21,8 +21,8 @@ namespace UnityEngine {
 		public static bool operator !=(Object a, Object b) => !(a == b);
 		public static implicit operator bool(Object o) => o != null;
 
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
-			Object copy = Instantiate(original);
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object {
+			T copy = Instantiate(original);
 			Transform transform = Owner(copy).transform;
 			transform.position = position;
 			transform.rotation = rotation;
@@ -30,7 +30,7 @@ namespace UnityEngine {
 		}
 
 		// Copies the whole object tree, pointing references inside it at the copies.
-		public static Object Instantiate(Object original) {
+		public static T Instantiate<T>(T original) where T : Object {
 			var copies = new Dictionary<Object, Object>();
 			foreach (GameObject gameObject in Host.Tree(Owner(original))) {
 				var copy = (GameObject)gameObject.MemberwiseClone();
@@ -61,7 +61,7 @@ namespace UnityEngine {
 			GameObject root = (GameObject)copies[Owner(original)];
 			root.prefab = false;
 			root.transform.parentTransform = null;
-			return copies[original];
+			return (T)copies[original];
 		}
 
 		public static void Destroy(Object obj) {
