@@ -93,11 +93,11 @@ public class BoidController : MonoBehaviour {
 				wasReset = false;
 				chaseePosition.x += 5;
 			}
-			Chasee.transform.position = (Vector3)chaseePosition;
+			Chasee.transform.position = chaseePosition;
 		}
 		// FlockSize follows the live boid count, so these are means over live boids.
-		FlockCenter = flockTempCenter / (float)FlockSize;
-		FlockVelocity = flockTempVelocity / (float)FlockSize;
+		FlockCenter = flockTempCenter / FlockSize;
+		FlockVelocity = flockTempVelocity / FlockSize;
 	}
 
 	public void DestroyBoid(BoidFlocking boid) {

@@ -8,7 +8,7 @@ public class BoidWatcher : MonoBehaviour {
 		if(boidController) {
 			// FlockCenter is local to the controller, so the controller's position is added to aim
 			// at a world point.
-			Vector3 target = (Vector3)boidController.GetComponent<BoidController>().FlockCenter;
+			Vector3 target = boidController.GetComponent<BoidController>().FlockCenter;
 			transform.LookAt( target + boidController.transform.position );
 		}
 	}
