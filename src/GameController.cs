@@ -147,8 +147,7 @@ public class GameController : MonoBehaviour {
 	
 	IEnumerator AdCountdown() {
 		// Shows 3, 2, 1 one second apart before the ad.
-		int counter = 3;
-		for (int i = counter; i > 0; i--) {
+		for (int i = 3; i > 0; i--) {
 			AdPanelCountdownText.text = i.ToString();
 			yield return new WaitForSeconds(1);
 		}
